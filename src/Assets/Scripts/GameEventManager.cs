@@ -1,0 +1,28 @@
+using UnityEngine;
+
+public static class GameEventManager {
+	
+	public delegate void GameEvent ();
+    public static event GameEvent GameWin;
+    public static event GameEvent GameStart;
+    public static event GameEvent GameOver;
+
+	public static void TriggerGameStart(){
+		if(GameStart != null){
+			GameStart ();
+		}
+	}
+	
+	public static void TriggerGameOver(){
+		if(GameOver != null){
+			GameOver ();
+		}
+	}
+	
+	public static void TriggerGameWin(){
+
+		if(GameWin != null){
+			GameWin ();
+		}
+	}
+}
