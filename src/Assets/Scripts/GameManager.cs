@@ -27,9 +27,9 @@ public class GameManager : MonoBehaviour {
 	    gameObject.active = true;
 	    enabled = true;
 	    GameObject[] foundPoo = GameObject.FindGameObjectsWithTag("Poo");
-	    foreach(GameObject coin in foundPoo)
+	    foreach(GameObject poo in foundPoo)
 	    {
-	        DestroyImmediate(coin);
+	        DestroyImmediate(poo);
 	    }
 	    Instantiate(pooPrefab, new Vector3(2.175768f, -0.4170151f, 0.0f), Quaternion.identity);
 	    Instantiate(pooPrefab, new Vector3(0.028997f, 2.236292f, 0.0f), Quaternion.identity);
